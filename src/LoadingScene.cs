@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class LoadingScene : MonoBehaviour
+{	
+	void Start ()
+	{
+		SceneManager.LoadScene("Begin");
+	}
+}
