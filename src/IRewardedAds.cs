@@ -1,0 +1,7 @@
+/// <summary>
+/// Told when a rewarded video has been watched to the end.
+/// </summary>
+public interface IRewardedAds
+{
+    void OnRewardedAdsSucceed(int reward);
+}
