@@ -30,6 +30,32 @@ public static class Play
         UnityEngine.Random.InitState(7);
     }
 
+    /// <summary>A launch with these saved values, then Play on the play menu after the first game:
+    /// the loading screen, the battle of that level, its towers and heroes on the field.</summary>
+    public static void Battle(int level, params (string key, int value)[] saved)
+    {
+        Launch();
+        PlayerPrefs.SetInt("FirstGame", 2);
+        PlayerPrefs.SetInt("CurrentLevel", level);
+        foreach ((string key, int value) in saved)
+            PlayerPrefs.SetInt(key, value);
+        Find("Canvas/MainMenu").SetActive(false);
+        Find("Canvas/PlayMenu").SetActive(true);
+        Send("Canvas/PlayMenu", "ClickedLoadScene");
+        StandIn.Wait(0.6f);
+        StandIn.Wait(2.5f);
+    }
+
+    public static TowerPlayerController Player(int index)
+    {
+        return LevelManager.THIS.listTowerPlayerControllers[index];
+    }
+
+    public static TowerEnemyController Enemy(int index)
+    {
+        return LevelManager.THIS.listTowerEnemyControllers[index];
+    }
+
     public static GameObject Find(string path)
     {
         GameObject found = StandIn.Find(path);

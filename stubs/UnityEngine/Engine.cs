@@ -321,6 +321,7 @@ namespace UnityEngine
         {
             if (state == null || !StandIn.clips.TryGetValue(state, out StandIn.Clip clip))
                 return;
+            const float slack = 1e-4f; // frame times add up with rounding
             string playing = state;
             float from = stateTime;
             float to = stateTime + dt;
@@ -329,16 +330,16 @@ namespace UnityEngine
             while (true)
             {
                 foreach ((float time, string method) in clip.events)
-                    if ((time > from || (first && time == from)) && time <= to)
+                    if ((time > from + slack || (first && time <= from + slack)) && time <= to + slack)
                     {
                         gameObject.SendMessage(method);
                         if (state != playing || !live)
                             return;
                     }
-                if (!clip.loop || to < clip.length || clip.length <= 0f)
+                if (!clip.loop || to + slack < clip.length || clip.length <= 0f)
                     break;
                 from = 0f;
-                to -= clip.length;
+                to = Math.Max(0f, to - clip.length);
                 first = true;
             }
             stateTime = clip.loop || to < clip.length ? to : clip.length;
