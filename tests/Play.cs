@@ -31,7 +31,7 @@ public static class Play
     }
 
     /// <summary>A launch with these saved values, then Play on the play menu after the first game:
-    /// the loading screen, the battle of that level, its towers and heroes on the field.</summary>
+    /// the loading screen, then the battle of that level with its towers on the field.</summary>
     public static void Battle(int level, params (string key, int value)[] saved)
     {
         Launch();
@@ -43,7 +43,9 @@ public static class Play
         Find("Canvas/PlayMenu").SetActive(true);
         Send("Canvas/PlayMenu", "ClickedLoadScene");
         StandIn.Wait(0.6f);
-        StandIn.Wait(2.5f);
+        // The towers appear after 0.5 s and the bars fill in 1 s; the turrets' first shots leave
+        // just after 2 s.
+        StandIn.Wait(2f);
     }
 
     public static TowerPlayerController Player(int index)
