@@ -26,3 +26,38 @@ public class LaunchTests
         Assert.DoesNotContain("sound:", Play.Printed());
     }
 }
+
+public class LoadDataTests
+{
+    [Fact]
+    public void LoadingTheFirstSceneAgainKeepsTheOnePersistentRoot()
+    {
+        Play.Launch();
+        LoadData first = LoadData.THIS;
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Loading");
+        StandIn.Step(3);
+        Assert.Same(first, LoadData.THIS);
+        Assert.Single(Object.FindObjectsOfType<LoadData>());
+        Assert.Single(Object.FindObjectsOfType<Musics>());
+        Assert.NotNull(Play.Find("Canvas/DailyGift"));
+    }
+
+    [Fact]
+    public void PoolsHandBackAnInactiveCopyAndMakeAnotherWhenAllAreInUse()
+    {
+        Play.Launch();
+        GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(2);
+        Assert.False(bullet.activeSelf);
+        Assert.Same(LoadData.THIS.parentOther, bullet.transform.parent);
+        Assert.NotNull(bullet.GetComponent<BulletCanonController>());
+        Assert.Same(bullet, LoadData.THIS.GetObjectPoolingBullet(2));
+
+        bullet.GetComponent<BulletCanonController>().target = LoadData.THIS.towerPlayers[0];
+        bullet.SetActive(true);
+        GameObject another = LoadData.THIS.GetObjectPoolingBullet(2);
+        Assert.NotSame(bullet, another);
+        Assert.NotSame(another, LoadData.THIS.GetObjectPoolingBullet(1));
+        bullet.SetActive(false);
+        Assert.Same(bullet, LoadData.THIS.GetObjectPoolingBullet(2));
+    }
+}

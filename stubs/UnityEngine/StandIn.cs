@@ -94,9 +94,7 @@ namespace UnityEngine
         {
             foreach (GameObject root in roots.ToArray())
                 foreach (GameObject go in root.transform.Walk())
-                    if (go.activeInHierarchy)
-                        foreach (Component c in go.components.ToArray())
-                            Call(c, methodName, value);
+                    Deliver(go, methodName, value);
         }
 
         internal static void RequestScene(string name)
