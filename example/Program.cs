@@ -78,8 +78,11 @@ public static class Program
                 break;
             default:
                 Console.WriteLine("unknown command: " + string.Join(" ", words));
-                break;
+                return;
         }
+        // A tap or a click comes within a frame, which then runs to its end.
+        if (command != "show")
+            StandIn.Step();
     }
 
     static object Argument(string word)
