@@ -54,15 +54,13 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return StandIn.Clone((GameObject)original);
+            GameObject source = (GameObject)original;
+            return StandIn.Clone(source, source.transform.position, source.transform.rotation);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = StandIn.Clone((GameObject)original);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
-            return copy;
+            return StandIn.Clone((GameObject)original, position, rotation);
         }
 
         public static void Destroy(Object obj)

@@ -62,7 +62,15 @@ namespace UnityEngine
     {
         const float Gravity = -9.81f;
 
-        internal static void Step(float dt, HashSet<(Collider2D, Collider2D)> before, out HashSet<(Collider2D, Collider2D)> now)
+        // The pairs of boxes touching after the last step.
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        internal static void Reset()
+        {
+            touching.Clear();
+        }
+
+        internal static void Step(float dt)
         {
             List<Collider2D> colliders = new List<Collider2D>(Object.FindObjectsOfType<Collider2D>());
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
@@ -82,14 +90,15 @@ namespace UnityEngine
                         body.velocity = Vector2.zero;
                     }
             }
-            now = new HashSet<(Collider2D, Collider2D)>();
+            HashSet<(Collider2D, Collider2D)> before = touching;
+            touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if ((a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) || !Touch(a, b))
                         continue;
-                    now.Add((a, b));
+                    touching.Add((a, b));
                     if (before.Contains((a, b)) || before.Contains((b, a)))
                         continue;
                     if (a.isTrigger || b.isTrigger)

@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static bool building;
         static string pendingScene;
         static int frame;
@@ -48,7 +47,7 @@ namespace UnityEngine
             roots.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
-            touching.Clear();
+            Physics.Reset();
             errors.Clear();
             pendingScene = null;
             frame = 0;
@@ -108,7 +107,7 @@ namespace UnityEngine
             Time.Advance(FrameTime);
             if (Time.timeScale > 0f)
             {
-                Physics.Step(Time.deltaTime, touching, out touching);
+                Physics.Step(Time.deltaTime);
                 Resume(c => c.waitFixed && c.yieldFrame < frame);
             }
             foreach (Component c in LiveComponents())
@@ -239,10 +238,12 @@ namespace UnityEngine
 
         // A deep copy of the hierarchy and its components; fields that point inside the copied
         // hierarchy are pointed at the copy.
-        internal static GameObject Clone(GameObject original)
+        internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
         {
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
             GameObject copy = CloneObject(original, null, copies);
+            copy.transform.localPosition = position;
+            copy.transform.localRotation = rotation;
             foreach (Object made in copies.Values)
                 if (made is Component c && !(made is Transform))
                     for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
