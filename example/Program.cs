@@ -62,12 +62,14 @@ public static class Program
         switch (command)
         {
             case "send":
-                if (!target.activeInHierarchy)
+                // Messages reach active objects only, as in the engine.
+                GameObject receiver = GameObject.Find(words[1]);
+                if (receiver == null)
                     Console.WriteLine(words[1] + " is not active");
                 else if (words.Length == 4)
-                    target.SendMessage(words[2], Argument(words[3]));
+                    receiver.SendMessage(words[2], Argument(words[3]));
                 else
-                    target.SendMessage(words[2]);
+                    receiver.SendMessage(words[2]);
                 break;
             case "on":
             case "off":

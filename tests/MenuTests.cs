@@ -40,6 +40,23 @@ public class MenuTests
     }
 
     [Fact]
+    public void HelpOpenedAgainStartsOnItsFirstPageAndClosesToThePlayMenu()
+    {
+        Play.Launch();
+        Play.Find("Canvas/Help").SetActive(true);
+        Play.Send("Canvas/Help/Pages", "NextScreen");
+        Play.Find("Canvas/Help").SetActive(false);
+        Assert.True(Play.Find("Canvas/PlayMenu").activeSelf);
+        StandIn.Wait(1f);
+        Assert.DoesNotContain("scene: MainGame", Play.Printed());
+        Assert.Equal(0, PlayerPrefs.GetInt("FirstGame"));
+
+        Play.Find("Canvas/Help").SetActive(true);
+        Assert.Equal(0, Play.Get<ScrollSnapRect>("Canvas/Help/Pages")._currentPage);
+        Assert.Equal("Tap your towers to choose them, then tap an enemy tower to attack it.", Play.Text("Canvas/Help/Text"));
+    }
+
+    [Fact]
     public void LaterPlayShowsTheLoadingScreenThenTheBattle()
     {
         Play.Launch();
