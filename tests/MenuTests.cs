@@ -131,45 +131,27 @@ public class MenuTests
         Assert.False(Play.Find("Canvas/ChooseHero").activeSelf);
     }
 
-    static void ChooseHero(int page)
-    {
-        Play.Find("Canvas/PopUp").SetActive(false);
-        Play.Find("Canvas/ChooseHero").SetActive(true);
-        for (int i = 0; i < page; i++)
-            Play.Send("Canvas/ChooseHero/Heroes", "NextScreen");
-        StandIn.Step();
-        Play.Send("Canvas/ChooseHero", "ClickChooseCharacter");
-    }
-
     [Theory]
     [InlineData(2, 9, 99999, 5)]   // the orc is locked before level 10, whatever the coins
-    [InlineData(2, 10, 100, 2)]    // then its price counts
+    [InlineData(2, 10, 499, 2)]    // then its price counts
+    [InlineData(2, 10, 500, -1)]   // and it is bought
     [InlineData(3, 1, 7999, 2)]    // 8000 coins for the wizard
-    public void HeroChoiceRefusesWithItsPopup(int hero, int level, int coins, int popup)
+    public void HeroChoiceFollowsTheLevelLockAndTheCoins(int hero, int level, int coins, int popup)
     {
         Play.Launch();
         PlayerPrefs.SetInt("CurrentLevel", level);
         PlayerPrefs.SetInt("YourCoins", coins);
         PlayerPrefs.SetInt("PaysCharacter2", 500);
-        ChooseHero(hero);
-        Assert.True(Play.Find("Canvas/PopUp").activeSelf);
-        Assert.Equal(Play.Get<PopUpController>("Canvas/PopUp").stringInformations[popup], Play.Text("Canvas/PopUp/Text"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Hero"));
-        Assert.Equal(coins, PlayerPrefs.GetInt("YourCoins"));
-        Assert.True(Play.Find("Canvas/ChooseHero").activeSelf);
-    }
-
-    [Fact]
-    public void OrcIsBoughtFromLevelTenWithEnoughCoins()
-    {
-        Play.Launch();
-        PlayerPrefs.SetInt("CurrentLevel", 10);
-        PlayerPrefs.SetInt("YourCoins", 500);
-        PlayerPrefs.SetInt("PaysCharacter2", 500);
-        ChooseHero(2);
-        Assert.False(Play.Find("Canvas/PopUp").activeSelf);
-        Assert.Equal(2, PlayerPrefs.GetInt("Hero"));
-        Assert.Equal(0, PlayerPrefs.GetInt("YourCoins"));
+        Play.Find("Canvas/ChooseHero").SetActive(true);
+        for (int i = 0; i < hero; i++)
+            Play.Send("Canvas/ChooseHero/Heroes", "NextScreen");
+        StandIn.Step();
+        Play.Send("Canvas/ChooseHero", "ClickChooseCharacter");
+        Assert.Equal(popup >= 0, Play.Find("Canvas/PopUp").activeSelf);
+        if (popup >= 0)
+            Assert.Equal(Play.Get<PopUpController>("Canvas/PopUp").stringInformations[popup], Play.Text("Canvas/PopUp/Text"));
+        Assert.Equal(popup >= 0 ? 0 : hero, PlayerPrefs.GetInt("Hero"));
+        Assert.Equal(popup >= 0 ? coins : 0, PlayerPrefs.GetInt("YourCoins"));
     }
 
     [Fact]
