@@ -1,7 +1,7 @@
 // The host's part: the engine's scene files are not in the project, so the three scenes are built
 // here in code, with the objects, components and field values the scripts read, and the animation
-// clips whose events the scripts rely on are registered with the engine stand-in. Clips and
-// sprites are blank placeholders with names.
+// clips whose events the scripts rely on and the effects' prefabs are registered with the engine
+// stand-in. Clips, sprites and prefabs are blank placeholders with names.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -36,6 +36,17 @@ public static class Scenes
         StandIn.AddClip("ItemShowOut", 0.3f, false, (0.3f, "SetActiveFalse"));
         StandIn.AddClip("Beam", 0.3f, false, (0.3f, "SetActiveFalse"));
         StandIn.AddClip("Break", 1f, false, (1f, "SetActiveFalse"));
+        // The enemy hero's clip gives its State back to 0 at each end.
+        StandIn.AddClip("EnemyHero", 1f, true, (1f, "ChangeState"));
+
+        // The powers' effects, loaded from Resources: each copy's clip ends by deleting it.
+        StandIn.AddClip("EffectItem", 2f, false, (2f, "DeleteObj"));
+        foreach (string effect in new[] { "IcePower", "PoisonPower", "ThunderStormFlash", "ThunderStormHit", "Tornaldo" })
+        {
+            GameObject prefab = StandIn.AddPrefab("Prefabs/EffectItem/" + effect);
+            Animated(prefab, "EffectItem");
+            prefab.AddComponent<DeleteGameObject>();
+        }
     }
 
     static GameObject Node(string name, GameObject parent, bool active = true, float x = 0f, float y = 0f)
@@ -48,11 +59,9 @@ public static class Scenes
         return go;
     }
 
-    static Text Label(string name, GameObject parent, string text = "")
+    static Text Label(string name, GameObject parent)
     {
-        Text label = Node(name, parent).AddComponent<Text>();
-        label.text = text;
-        return label;
+        return Node(name, parent).AddComponent<Text>();
     }
 
     static T[] Array<T>(int count, Func<int, T> make)
@@ -192,7 +201,7 @@ public static class Scenes
         for (int i = 0; i < 6; i++)
         {
             GameObject hero = Node("Hero" + i, heroes, false);
-            Animated(hero);
+            Animated(hero, enemy ? "EnemyHero" : null);
             if (enemy)
                 hero.AddComponent<ChangeStateAnimEnemy>();
         }

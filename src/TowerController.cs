@@ -49,11 +49,9 @@ public abstract class TowerController : MonoBehaviour
             FXSounds.THIS.fxSound.PlayOneShot(FXSounds.THIS.shieldHit);
             return;
         }
-        // A tower loses no more than it has, so the side's bar keeps the health still standing.
-        int hit = System.Math.Min(dame, currentHealth);
-        currentHealth -= hit;
-        subHealth += hit;
-        ShowHealth(hit);
+        currentHealth -= dame;
+        subHealth += dame;
+        ShowHealth(dame);
         if (currentHealth <= 0)
         {
             isDead = true;

@@ -55,7 +55,8 @@ public class TowerEnemyController : TowerController
 
     void OnMouseDown()
     {
-        if (isDead)
+        // Taps act only while the battle is played, not while it is paused or over.
+        if (isDead || LevelManager.THIS.gameState != GameState.PLAY)
         {
             return;
         }

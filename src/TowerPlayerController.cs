@@ -107,7 +107,8 @@ public class TowerPlayerController : TowerController
 
     void OnMouseDown()
     {
-        if (isDead)
+        // Taps act only while the battle is played, not while it is paused or over.
+        if (isDead || LevelManager.THIS.gameState != GameState.PLAY)
         {
             return;
         }

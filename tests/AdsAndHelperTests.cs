@@ -28,12 +28,12 @@ public class AdsAndHelperTests
     }
 
     [Fact]
-    public void AnimationEventHelpersHideDeleteAndCalmTheirObjects()
+    public void AnimationEventHelpersHideAndCalmTheirObjects()
     {
         Play.Battle(1);
         StandIn.Wait(0.2f); // the first shot puts the enemy hero in state 2
         Assert.Equal(2, LevelManager.THIS.animEnemyCharacter.GetInteger("State"));
-        Play.Send("LoadData/EnemyTowers/EnemyHero/Hero3", "ChangeState");
+        StandIn.Wait(1f); // its clip ends by calling ChangeState
         Assert.Equal(0, LevelManager.THIS.animEnemyCharacter.GetInteger("State"));
 
         // The tower's break effect hides itself at the end of its clip.
@@ -42,10 +42,5 @@ public class AdsAndHelperTests
         Assert.True(effect.activeSelf);
         StandIn.Wait(1f);
         Assert.False(effect.activeSelf);
-
-        GameObject text = Play.Find("UI/LevelText");
-        text.AddComponent<DeleteGameObject>().DeleteObj();
-        StandIn.Step();
-        Assert.Null(StandIn.Find("UI/LevelText"));
     }
 }

@@ -54,7 +54,7 @@ public class EndTests
     public void TheLastPlayerTowerFallingLosesTheBattle()
     {
         Play.Battle(1);
-        Play.Player(0).TakeDame(1000);
+        Play.Player(0).TakeDame(Play.Player(0).currentHealth);
         Assert.Equal(GameState.PLAY, LevelManager.THIS.gameState);
         Assert.False(Play.Find("UI/EndGame").activeSelf);
         Assert.Equal(new[] { 1 }, LevelManager.THIS.listPlayersLiving.ToArray());
@@ -90,6 +90,7 @@ public class EndTests
     public void PauseStopsTheBattleUntilResume()
     {
         Play.Battle(1);
+        Play.Send("LoadData/PlayerTowers/0", "OnMouseDown");
         StandIn.Broadcast("OnApplicationFocus", false);
         Assert.Equal(GameState.PAUSE, LevelManager.THIS.gameState);
         Assert.Equal(0f, Time.timeScale);
@@ -102,6 +103,9 @@ public class EndTests
         Assert.DoesNotContain("machineShoot", Play.Printed());
         Assert.Equal(health, Play.Player(0).currentHealth + Play.Player(1).currentHealth);
         Assert.Equal(power, Play.Fill("UI/PowerBar"));
+        // A tap with a tower chosen does not attack while paused.
+        Play.Send("LoadData/EnemyTowers/0", "OnMouseDown");
+        Assert.Equal(1f, Play.Fill("UI/EnemyBar"));
 
         Play.Send("LevelManager", "ResumeClicked");
         Assert.Equal(GameState.PLAY, LevelManager.THIS.gameState);

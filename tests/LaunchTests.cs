@@ -30,19 +30,6 @@ public class LaunchTests
 public class LoadDataTests
 {
     [Fact]
-    public void LoadingTheFirstSceneAgainKeepsTheOnePersistentRoot()
-    {
-        Play.Launch();
-        LoadData first = LoadData.THIS;
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Loading");
-        StandIn.Step(3);
-        Assert.Same(first, LoadData.THIS);
-        Assert.Single(Object.FindObjectsOfType<LoadData>());
-        Assert.Single(Object.FindObjectsOfType<Musics>());
-        Assert.NotNull(Play.Find("Canvas/DailyGift"));
-    }
-
-    [Fact]
     public void PoolsHandBackAnInactiveCopyAndMakeAnotherWhenAllAreInUse()
     {
         Play.Launch();

@@ -41,6 +41,9 @@ public class PowerTests
         StandIn.Wait(0.3f);
         Assert.False(Play.Find("UI/Items").activeSelf);
         Assert.True(Play.Fill("UI/PowerBar") < 0.1f);
+        // The effect's clip ends by deleting it.
+        StandIn.Wait(2f);
+        Assert.Null(StandIn.Find("LoadData/EnemyTowers/0/IcePower"));
     }
 
     [Theory]

@@ -21,6 +21,7 @@ public class StoreTests
     public void WatchingAdsAdvancesTheCounterAndGetItPays()
     {
         OpenStore();
+        Assert.Equal("99999999", Play.Text("Canvas/Store/Coins"));
         Assert.Equal("0/5", Count(0));
         Assert.True(Play.Get<UnityEngine.UI.Button>("Canvas/Store/AdsStore/Ad0").interactable);
         for (int i = 1; i <= 4; i++)

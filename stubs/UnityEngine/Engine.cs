@@ -35,14 +35,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
     }
 
     public class Camera : Behaviour
@@ -183,10 +177,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        static readonly Dictionary<string, GameObject> placeholders = new Dictionary<string, GameObject>();
+        internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-        /// <summary>Resources/PATH.txt beside the program gives a TextAsset; an effect prefab under
-        /// Prefabs/ gives a blank placeholder, since its art is not in the project.</summary>
+        /// <summary>Resources/PATH.txt beside the program gives a TextAsset; a path under Prefabs/
+        /// gives the prefab the host registered for it, else a blank placeholder, since the art is
+        /// not in the project.</summary>
         public static Object Load(string path)
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
@@ -194,12 +189,7 @@ namespace UnityEngine
                 return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             if (!path.StartsWith("Prefabs/"))
                 return null;
-            if (!placeholders.TryGetValue(path, out GameObject prefab))
-            {
-                prefab = new GameObject(Path.GetFileName(path), false);
-                placeholders[path] = prefab;
-            }
-            return prefab;
+            return prefabs.TryGetValue(path, out GameObject prefab) ? prefab : StandIn.AddPrefab(path);
         }
     }
 

@@ -93,12 +93,9 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true;
         internal bool keptOnLoad;
+        internal bool asset; // a prefab: outside every scene, never active itself
 
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, true)
         {
@@ -132,7 +129,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return !destroyed && selfActive && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy); }
+            get { return !destroyed && !asset && selfActive && (ownTransform.parent == null || ownTransform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
@@ -175,12 +172,12 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            StandIn.Send(this, methodName, null, false);
+            StandIn.Send(this, methodName, null);
         }
 
         public void SendMessage(string methodName, object value)
         {
-            StandIn.Send(this, methodName, value, true);
+            StandIn.Send(this, methodName, value);
         }
 
         // Finds an active object by name, or by a path of names from a root ("Canvas/Store").
@@ -208,12 +205,6 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
@@ -222,11 +213,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return gameObject.GetComponentInChildren<T>();
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            gameObject.SendMessage(methodName, value);
         }
 
         // A copy made by Instantiate starts with its own state, not the original's.

@@ -1,6 +1,6 @@
 // Stand-in for the game engine's player loop (UnityEngine), which is not on this machine: the life
 // cycle by reflection, frames, coroutines, scene loading, the small box physics and the animation
-// clips. Boot, Step, Wait, RegisterScene, AddClip, Find and Broadcast are this stand-in's own
+// clips. Boot, Step, Wait, RegisterScene, AddClip, AddPrefab, Find and Broadcast are this stand-in's own
 // entry, used by the host program in example/ and by the tests; the scripts never call them.
 using System;
 using System.Collections;
@@ -36,6 +36,15 @@ namespace UnityEngine
         public static void AddClip(string state, float length, bool loop, params (float time, string method)[] events)
         {
             clips[state] = new Clip { length = length, loop = loop, events = events };
+        }
+
+        /// <summary>The prefab that Resources.Load gives for a path under Prefabs/: an asset outside
+        /// every scene, which the host fills with components; Instantiate makes its copies.</summary>
+        public static GameObject AddPrefab(string path)
+        {
+            GameObject prefab = new GameObject(System.IO.Path.GetFileName(path), false) { asset = true };
+            Resources.prefabs[path] = prefab;
+            return prefab;
         }
 
         /// <summary>Starts the game afresh: everything from an earlier run is destroyed, the
@@ -339,7 +348,7 @@ namespace UnityEngine
                 : 0f;
         }
 
-        internal static void Send(GameObject go, string methodName, object value, bool hasValue)
+        internal static void Send(GameObject go, string methodName, object value)
         {
             if (!go.activeInHierarchy)
                 return;
