@@ -32,7 +32,7 @@ public class CanonController : MonoBehaviour {
         anim = this.GetComponent<Animator>();
         anim.Play("Idle2");
         // Take random a target to shoot
-        oldTarget = Random.Range(0, LevelManager.THIS.listPlayersLiving.Count);
+        oldTarget = LevelManager.THIS.listPlayersLiving[Random.Range(0, LevelManager.THIS.listPlayersLiving.Count)];
         towerController = LevelManager.THIS.listTowerPlayerControllers[oldTarget];
 
         // Get position to create bullet
@@ -73,7 +73,7 @@ public class CanonController : MonoBehaviour {
             // cannon keeps aiming at the same tower.
             if (LevelManager.THIS.listPlayersLiving.Count > 0)   // if has character not dead, random to get in list to shoot
             {
-                // Here the list values are tower indices, unlike the initial pick in OnEnable.
+                // The list values are tower indices, as in OnEnable.
                 if (LevelManager.THIS.listPlayersLiving.Count == 1)   // if there's only 1 character, be taken to shoot
                     oldTarget = LevelManager.THIS.listPlayersLiving[0];  // get index from list ++
                 else

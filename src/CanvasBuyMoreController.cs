@@ -174,21 +174,33 @@ public class CanvasBuyMoreController : MonoBehaviour , IRewardedAds, IPurchaseIt
 		}
 	}
 
+	bool adWatched;
+	int adsNumber;
+
 	public void OnRewardedAdsSucceed(int reward)
 	{
 		Debug.Log("hackyhack: rewarded video success");
+		adWatched = true;
+		ShowAdsGetCoins(adsNumber);
 	}
 
 	public void ShowAdsGetCoins (int number)
 	{
-		shopController.onlyClickAdsOne = true;
-		btnClickShowAds[number].interactable = false;
-		Debug.Log("hackyhack: show rewarded video");
-		if(AdMobManager.instance.IsRewardBasedVideoReady()){
-			AdMobManager.instance.ShowRewardBasedVideo(this);
-		} else if(ChartboostManager.instance.HasRewardedVideo()){
-			ChartboostManager.instance.ShowRewardedVideo(this);
+		// A tap shows the video; the step counts only when OnRewardedAdsSucceed calls back.
+		if(!adWatched)
+		{
+			shopController.onlyClickAdsOne = true;
+			btnClickShowAds[number].interactable = false;
+			adsNumber = number;
+			Debug.Log("hackyhack: show rewarded video");
+			if(AdMobManager.instance.IsRewardBasedVideoReady()){
+				AdMobManager.instance.ShowRewardBasedVideo(this);
+			} else if(ChartboostManager.instance.HasRewardedVideo()){
+				ChartboostManager.instance.ShowRewardedVideo(this);
+			}
+			return;
 		}
+		adWatched = false;
 		if(number == 0)
 		{
 			int temp = PlayerPrefs.GetInt("AdsClicked0")+1;

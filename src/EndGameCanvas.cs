@@ -104,6 +104,7 @@ public class EndGameCanvas : MonoBehaviour {
 			PlayerPrefs.SetInt ("YourStar", PlayerPrefs.GetInt ("YourStar") + star);
 			yourCoinsCollected.text = coinsCollected.ToString();
 			PlayerPrefs.SetInt ("YourCoins", PlayerPrefs.GetInt ("YourCoins") + coinsCollected);
+			PlayerPrefs.Save ();
 			SetScore (PlayerPrefs.GetInt ("YourStar"));
 		} else if (LevelManager.THIS.gameState == GameState.LOSE) {
 			Debug.Log ("hackyhack: show interstitial game over");

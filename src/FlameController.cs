@@ -26,9 +26,8 @@ public class FlameController : MonoBehaviour {
 
         anim = this.GetComponent<Animator>();
         anim.Play("Idle3");
-        // Position in the living list is used as a tower index, as in the cannon; an empty list
-        // gives 0.
-        oldTarget = Random.Range(0, LevelManager.THIS.listPlayersLiving.Count);
+        // A living player tower, picked at random.
+        oldTarget = LevelManager.THIS.listPlayersLiving[Random.Range(0, LevelManager.THIS.listPlayersLiving.Count)];
         towerController = LevelManager.THIS.listTowerPlayerControllers[oldTarget];
 
         pointAppearBullet = this.transform.GetChild(0);

@@ -23,9 +23,8 @@ public class LaserController : MonoBehaviour
         transform.rotation = quaStart;
         anim = GetComponent<Animator>();
         anim.Play("Idle5");
-        // Picks a number below the count of living players and uses it directly as a tower index,
-        // not as an entry of the living list.
-        oldTarget = Random.Range(0, LevelManager.THIS.listPlayersLiving.Count);
+        // A living player tower, picked at random.
+        oldTarget = LevelManager.THIS.listPlayersLiving[Random.Range(0, LevelManager.THIS.listPlayersLiving.Count)];
         towerController = LevelManager.THIS.listTowerPlayerControllers[oldTarget];
         pointAppearBullet = transform.GetChild(0);
         StartCoroutine(WaitTalkToCharacter());

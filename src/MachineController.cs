@@ -21,8 +21,8 @@ public class MachineController : MonoBehaviour
         transform.rotation = quaStart;
         anim = GetComponent<Animator>();
         anim.Play("Idle1");
-        // The random value is used as a direct tower index, not looked up in the living list.
-        oldTarget = Random.Range(0, LevelManager.THIS.listPlayersLiving.Count);
+        // A living player tower, picked at random.
+        oldTarget = LevelManager.THIS.listPlayersLiving[Random.Range(0, LevelManager.THIS.listPlayersLiving.Count)];
         towerController = LevelManager.THIS.listTowerPlayerControllers[oldTarget];
         pointAppearBullet = transform.GetChild(0);
         StartCoroutine(WaitTalkToCharacter());

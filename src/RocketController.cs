@@ -21,8 +21,8 @@ public class RocketController : MonoBehaviour
         transform.rotation = quaStart;
         anim = GetComponent<Animator>();
         anim.Play("Idle4");
-        // Used as a raw tower index, not taken from the living list.
-        oldTarget = Random.Range(0, LevelManager.THIS.listPlayersLiving.Count);
+        // A living player tower, picked at random.
+        oldTarget = LevelManager.THIS.listPlayersLiving[Random.Range(0, LevelManager.THIS.listPlayersLiving.Count)];
         towerController = LevelManager.THIS.listTowerPlayerControllers[oldTarget];
         pointAppearBullet = transform.GetChild(0);
         StartCoroutine(WaitTalkToCharacter());

@@ -19,8 +19,8 @@ public class TeslaController : MonoBehaviour
         towerEnemyController = LevelManager.THIS.listTowerEnemyControllers[int.Parse(transform.parent.parent.name)];
         anim = GetComponent<Animator>();
         anim.Play("Idle6");
-        // Used as a raw tower index into the player tower list.
-        oldTarget = Random.Range(0, LevelManager.THIS.listPlayersLiving.Count);
+        // A living player tower, picked at random.
+        oldTarget = LevelManager.THIS.listPlayersLiving[Random.Range(0, LevelManager.THIS.listPlayersLiving.Count)];
         towerController = LevelManager.THIS.listTowerPlayerControllers[oldTarget];
         pointAppearBullet = transform.GetChild(0);
         StartCoroutine(WaitTalkToCharacter());
