@@ -83,21 +83,20 @@ public class EndGameCanvas : MonoBehaviour {
 			}
 			currentLeveltxt.text = PlayerPrefs.GetInt ("CurrentLevel").ToString ();
 
-			// Despite its name, countTowerDead counts the surviving towers.
-			float countTowerDead = 0;
+			float countTowerLive = 0;
 			float countHealthTowerLive = 0;
 			float countMaxHealthTower = 0;
 			for (int i = 0; i < LevelManager.THIS.listTowerPlayerControllers.Count; i++) {
 				countMaxHealthTower += LevelManager.THIS.listTowerPlayerControllers [i].maxHealth;
 				if (!LevelManager.THIS.listTowerPlayerControllers [i].isDead) {
-					countTowerDead += 1;
+					countTowerLive += 1;
 					countHealthTowerLive += LevelManager.THIS.listTowerPlayerControllers [i].currentHealth;
 				}
 
 			}
 			// Coins are 60 + 3 × level, scaled by surviving towers over NumberTower, plus 30. At
 			// level 10 with 2 of 4 towers alive that is 90 × 0.5 + 30 = 75.
-			int coinsCollected = (int)(((60 + PlayerPrefs.GetInt ("CurrentLevel") * 3) * (countTowerDead / PlayerPrefs.GetInt ("NumberTower"))) + 30);
+			int coinsCollected = (int)(((60 + PlayerPrefs.GetInt ("CurrentLevel") * 3) * (countTowerLive / PlayerPrefs.GetInt ("NumberTower"))) + 30);
 			// Stars are 1 to 4 from the surviving health share. A share of 0.5 gives (int)2.5 = 2,
 			// and full health gives 4.
 			int star = (int)((countHealthTowerLive / countMaxHealthTower) * 3 + 1);
