@@ -35,7 +35,7 @@ public class CanvasChoosePlay : MonoBehaviour {
 		yourPoints.text = "Poins : " + starShow.ToString ();
 		// Fill is the star total over 510, rounded to two decimals; for example 153 stars gives
 		// 0.3. Totals above 510 exceed 1 and the Image clamps the fill.
-		slideImageStar.fillAmount = Mathf.Round( ((float)starShow / 510f) *100 )/100;
+		slideImageStar.fillAmount = Mathf.Round( (starShow / 510f) *100 )/100;
 		// Closing the help that the first Play opened shows this canvas again: the battle starts.
 		if (LoadData.THIS.isClickPlayFirstGame) {
 			LoadData.THIS.isClickPlayFirstGame = false;

@@ -111,7 +111,7 @@ public class LevelManager : MonoBehaviour
         // The ratio is rounded to two decimals before it is shown. For example, 37 of 120 health
         // is 0.3083, which becomes 0.31. Health is not clamped here, so heavy hits can push the
         // current value below zero.
-        imgSlideHealthPlayer.fillAmount = Mathf.Round(((float)currentHealthPlayer / (float)healthPlayer)*100 )/ 100;
+        imgSlideHealthPlayer.fillAmount = Mathf.Round(((float)currentHealthPlayer / healthPlayer)*100 )/ 100;
     }
 
     public void CaculatorHealthEnemy(int hitDame)
@@ -119,7 +119,7 @@ public class LevelManager : MonoBehaviour
         currentHealthEnemy -= hitDame;
         // Same two-decimal rounding as the player bar, for example 50 / 300 = 0.1667, which
         // becomes 0.17.
-        imgSlideHealthEnemy.fillAmount = Mathf.Round(((float)currentHealthEnemy / (float)healthEnemy) * 100) / 100;
+        imgSlideHealthEnemy.fillAmount = Mathf.Round(((float)currentHealthEnemy / healthEnemy) * 100) / 100;
     }
 
     // Use this for initialization
@@ -296,7 +296,7 @@ public class LevelManager : MonoBehaviour
 
                 resetUpPowerItem = true; // item player icon
                 useItemPower = false;
-                objSaveItemPowerUsing = Instantiate(Resources.Load("Prefabs/EffectItem/PoisonPower"), LoadData.THIS.towerEnemys[numberEnemyAttackByItem].transform.position + new Vector3(0f, 0f, 0f), this.transform.rotation) as GameObject;
+                objSaveItemPowerUsing = Instantiate(Resources.Load("Prefabs/EffectItem/PoisonPower"), LoadData.THIS.towerEnemys[numberEnemyAttackByItem].transform.position, this.transform.rotation) as GameObject;
                 objSaveItemPowerUsing.transform.parent = LoadData.THIS.towerEnemys[numberEnemyAttackByItem].transform;
             }
 
@@ -868,7 +868,7 @@ public class LevelManager : MonoBehaviour
 
             //get tower enemy controller 
             TowerEnemyController towerEnemyController = tower.GetComponent<TowerEnemyController>();
-            listTowerEnemyControllers.Add(towerEnemyController); ;
+            listTowerEnemyControllers.Add(towerEnemyController);
 
             // get health of tower .
             towerEnemyController.currentHealth = PlayerPrefs.GetInt("TowerHealth" + towerTypeEnemys[i]);
@@ -1122,7 +1122,7 @@ public class LevelManager : MonoBehaviour
             LoadData.THIS.towerEnemys[i].SetActive(false);
         }
 
-        LoadData.THIS.playerCharacter.SetActive(false); ;
+        LoadData.THIS.playerCharacter.SetActive(false);
 
         
         LoadData.THIS.listTowerPlayerChoosed.Clear();

@@ -93,7 +93,6 @@ public class MachineController : MonoBehaviour
             GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(1);
             bullet.tag = "EnemyBulletMachine";
             bullet.transform.position = pointAppearBullet.position;
-            Rigidbody2D rdBullet = bullet.GetComponent<Rigidbody2D>();
             float Angle = 180 - angle;
             Quaternion pos = Quaternion.Euler(0, 0, Angle);
             bullet.transform.rotation = pos;

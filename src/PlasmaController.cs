@@ -91,7 +91,6 @@ public class PlasmaController : MonoBehaviour
             GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(7);
             bullet.tag = "EnemyBulletPlasma";
             bullet.transform.position = pointAppearBullet.position;
-            Rigidbody2D rdBullet = bullet.GetComponent<Rigidbody2D>();
             float Angle = 180 - angle;
             Quaternion pos = Quaternion.Euler(0, 0, Angle);
             bullet.transform.rotation = pos;

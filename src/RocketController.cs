@@ -94,7 +94,6 @@ public class RocketController : MonoBehaviour
             bullet.tag = "EnemyBulletRocket";
             bullet.transform.position = pointAppearBullet.position;
             RocketBulletController rocketController = bullet.GetComponent<RocketBulletController>();
-            Rigidbody2D rdBullet = bullet.GetComponent<Rigidbody2D>();
             float Angle = 180 - angle;
             Quaternion pos = Quaternion.Euler(0, 0, Angle);
             bullet.transform.rotation = pos;
