@@ -124,8 +124,8 @@ public class CanonController : MonoBehaviour {
             bulletObj.tag = "EnemyBulletCanon";
             bulletObj.transform.position = pointAppearBullet.position;    // Take position to shoot
             // Uses oldTarget from the last RotateGun, so the shot goes where the gun last aimed.
-            GameObject targetPos = LoadData.THIS.towerPlayers[oldTarget];    // Get tower of target 
-            bulletObj.GetComponent<BulletCanonController>().target = targetPos;  // Set value  
+            GameObject targetTower = LoadData.THIS.towerPlayers[oldTarget];    // Get tower of target 
+            bulletObj.GetComponent<BulletCanonController>().target = targetTower;  // Set value  
             bulletObj.SetActive(true); 
         }
     }

@@ -98,9 +98,9 @@ public class LaserController : MonoBehaviour
             bullet.transform.position = pointAppearBullet.position;
             // The beam sprite points the opposite way from the turret, hence the 180 degree
             // offset.
-            float Angle = 180 - angle;
-            Quaternion pos = Quaternion.Euler(0, 0, Angle);
-            bullet.transform.rotation = pos;
+            float newAngle = 180 - angle;
+            Quaternion qua = Quaternion.Euler(0, 0, newAngle);
+            bullet.transform.rotation = qua;
             // Beam x scale is distance / 10, so a target 25 units away gives scale 2.5; this
             // assumes the sprite is 10 units long at scale 1.
             bullet.transform.localScale = new Vector3(Vector3.Distance(targetPos, pointAppearBullet.position) / 10, 1, 1);

@@ -962,38 +962,38 @@ public class LevelManager : MonoBehaviour
             }
             else if (line.StartsWith("Tower2"))
             {
-                string value_string_tower1 = line.Replace("Tower2", string.Empty).Trim();
-                string[] strings_tower1 = value_string_tower1.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
-                towerTypeEnemys[1] = int.Parse(strings_tower1[0]);
-                gunTypeEnemys[1] = int.Parse(strings_tower1[1]);
+                string value_string_tower2 = line.Replace("Tower2", string.Empty).Trim();
+                string[] strings_tower2 = value_string_tower2.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                towerTypeEnemys[1] = int.Parse(strings_tower2[0]);
+                gunTypeEnemys[1] = int.Parse(strings_tower2[1]);
             }
             else if (line.StartsWith("Tower3"))
             {
-                string value_string_tower1 = line.Replace("Tower3", string.Empty).Trim();
-                string[] strings_tower1 = value_string_tower1.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
-                towerTypeEnemys[2] = int.Parse(strings_tower1[0]);
-                gunTypeEnemys[2] = int.Parse(strings_tower1[1]);
+                string value_string_tower3 = line.Replace("Tower3", string.Empty).Trim();
+                string[] strings_tower3 = value_string_tower3.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                towerTypeEnemys[2] = int.Parse(strings_tower3[0]);
+                gunTypeEnemys[2] = int.Parse(strings_tower3[1]);
             }
             else if (line.StartsWith("Tower4"))
             {
-                string value_string_tower1 = line.Replace("Tower4", string.Empty).Trim();
-                string[] strings_tower1 = value_string_tower1.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
-                towerTypeEnemys[3] = int.Parse(strings_tower1[0]);
-                gunTypeEnemys[3] = int.Parse(strings_tower1[1]);
+                string value_string_tower4 = line.Replace("Tower4", string.Empty).Trim();
+                string[] strings_tower4 = value_string_tower4.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                towerTypeEnemys[3] = int.Parse(strings_tower4[0]);
+                gunTypeEnemys[3] = int.Parse(strings_tower4[1]);
             }
             else if (line.StartsWith("Tower5"))
             {
-                string value_string_tower1 = line.Replace("Tower5", string.Empty).Trim();
-                string[] strings_tower1 = value_string_tower1.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
-                towerTypeEnemys[4] = int.Parse(strings_tower1[0]);
-                gunTypeEnemys[4] = int.Parse(strings_tower1[1]);
+                string value_string_tower5 = line.Replace("Tower5", string.Empty).Trim();
+                string[] strings_tower5 = value_string_tower5.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                towerTypeEnemys[4] = int.Parse(strings_tower5[0]);
+                gunTypeEnemys[4] = int.Parse(strings_tower5[1]);
             }
             else if (line.StartsWith("Tower6"))
             {
-                string value_string_tower1 = line.Replace("Tower6", string.Empty).Trim();
-                string[] strings_tower1 = value_string_tower1.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
-                towerTypeEnemys[5] = int.Parse(strings_tower1[0]);
-                gunTypeEnemys[5] = int.Parse(strings_tower1[1]);
+                string value_string_tower6 = line.Replace("Tower6", string.Empty).Trim();
+                string[] strings_tower6 = value_string_tower6.Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                towerTypeEnemys[5] = int.Parse(strings_tower6[0]);
+                gunTypeEnemys[5] = int.Parse(strings_tower6[1]);
             }
             else if (line.StartsWith("GunDame"))
             {

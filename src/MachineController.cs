@@ -93,9 +93,9 @@ public class MachineController : MonoBehaviour
             GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(1);
             bullet.tag = "EnemyBulletMachine";
             bullet.transform.position = pointAppearBullet.position;
-            float Angle = 180 - angle;
-            Quaternion pos = Quaternion.Euler(0, 0, Angle);
-            bullet.transform.rotation = pos;
+            float newAngle = 180 - angle;
+            Quaternion qua = Quaternion.Euler(0, 0, newAngle);
+            bullet.transform.rotation = qua;
             // Velocity is set after SetActive, so the pooled body starts with this speed, 20 units
             // per second.
             bullet.SetActive(true);

@@ -91,9 +91,9 @@ public class PlasmaController : MonoBehaviour
             GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(7);
             bullet.tag = "EnemyBulletPlasma";
             bullet.transform.position = pointAppearBullet.position;
-            float Angle = 180 - angle;
-            Quaternion pos = Quaternion.Euler(0, 0, Angle);
-            bullet.transform.rotation = pos;
+            float newAngle = 180 - angle;
+            Quaternion qua = Quaternion.Euler(0, 0, newAngle);
+            bullet.transform.rotation = qua;
             // Activate first, then give velocity, so the bolt moves at 30 units per second from
             // the muzzle.
             bullet.SetActive(true);

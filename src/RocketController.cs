@@ -88,17 +88,17 @@ public class RocketController : MonoBehaviour
             LevelManager.THIS.animEnemyCharacter.SetInteger("State", 2);
             // Hands over the transform rather than a position, so the rocket can follow a tower
             // that moves.
-            Transform targetPlayerPos = LoadData.THIS.towerPlayers[oldTarget].transform;
-            Vector3 dirVelocity = Vector3.Normalize(targetPlayerPos.position - pointAppearBullet.position);
+            Transform targetPlayer = LoadData.THIS.towerPlayers[oldTarget].transform;
+            Vector3 dirVelocity = Vector3.Normalize(targetPlayer.position - pointAppearBullet.position);
             GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(4);
             bullet.tag = "EnemyBulletRocket";
             bullet.transform.position = pointAppearBullet.position;
             RocketBulletController rocketController = bullet.GetComponent<RocketBulletController>();
-            float Angle = 180 - angle;
-            Quaternion pos = Quaternion.Euler(0, 0, Angle);
-            bullet.transform.rotation = pos;
-            rocketController.target = targetPlayerPos;
-            rocketController.quaternion = pos;
+            float newAngle = 180 - angle;
+            Quaternion qua = Quaternion.Euler(0, 0, newAngle);
+            bullet.transform.rotation = qua;
+            rocketController.target = targetPlayer;
+            rocketController.quaternion = qua;
             // Rocket settings are filled in before SetActive, so its enable logic sees the target
             // and starting rotation.
             rocketController.normal = Quaternion.Euler(0, 0, 180);

@@ -68,12 +68,12 @@ public class TeslaController : MonoBehaviour
             {
                 angle = -angle;
             }
-            float Angle = 180 - angle;
+            float newAngle = 180 - angle;
             GameObject bullet = LoadData.THIS.GetObjectPoolingBullet(6);
             bullet.transform.GetChild(0).gameObject.tag = "EnemyBulletTesla";
             bullet.transform.position = pointAppearBullet.position;
-            Quaternion pos = Quaternion.Euler(0, 0, Angle);
-            bullet.transform.rotation = pos;
+            Quaternion qua = Quaternion.Euler(0, 0, newAngle);
+            bullet.transform.rotation = qua;
             // Arc x scale is distance / 10, for example 40 units gives 4.
             bullet.transform.localScale = new Vector3(Vector3.Distance(targetPos, pointAppearBullet.position) / 10, 1, 1);
             bullet.SetActive(true);
