@@ -12,7 +12,7 @@ public class CanonController : MonoBehaviour {
     /// Identity rotation; every time the cannon is enabled it starts pointing in its default
     /// direction.
     /// </summary>
-    Quaternion quaStart = Quaternion.Euler(0.0f, 0f, 0);
+    Quaternion quaStart = Quaternion.identity;
 
     Transform pointAppearBullet;
 

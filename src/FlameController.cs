@@ -8,7 +8,7 @@ public class FlameController : MonoBehaviour {
     TowerPlayerController towerController;
     TowerEnemyController towerEnemyController;
 
-    Quaternion quaStart = Quaternion.Euler(0.0f, 0f, 0);
+    Quaternion quaStart = Quaternion.identity;
 
     Transform pointAppearBullet;
 

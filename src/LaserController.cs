@@ -13,7 +13,7 @@ public class LaserController : MonoBehaviour
     public int oldTarget;
     float angle;
     Animator anim;
-    Quaternion quaStart = Quaternion.Euler(0, 0, 0);
+    Quaternion quaStart = Quaternion.identity;
 
     void OnEnable()
     {

@@ -12,7 +12,7 @@ public class PlasmaController : MonoBehaviour
     int oldTarget;
     float angle;
     Animator anim;
-    Quaternion quaStart = Quaternion.Euler(0, 0, 0);
+    Quaternion quaStart = Quaternion.identity;
 
     void OnEnable()
     {

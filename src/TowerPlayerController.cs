@@ -52,37 +52,37 @@ public class TowerPlayerController : TowerController
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
-        int gun;
+        GunType gun;
         GameObject bullet = other.gameObject;
         switch (other.gameObject.tag)
         {
             case "EnemyBulletMachine":
-                gun = 0;
+                gun = GunType.MACHINE;
                 break;
             case "EnemyBulletCanon":
-                gun = 1;
+                gun = GunType.CANON;
                 break;
             case "EnemyBulletFlame":
-                gun = 2;
+                gun = GunType.FLAME;
                 break;
             case "EnemyBulletRocket":
-                gun = 3;
+                gun = GunType.ROCKET;
                 break;
             case "EnemyBulletLaser": // the tip of the beam
-                gun = 4;
+                gun = GunType.LASER;
                 bullet = other.transform.parent.gameObject;
                 break;
             case "EnemyBulletTesla":
-                gun = 5;
+                gun = GunType.TESLA;
                 bullet = other.transform.parent.gameObject;
                 break;
             case "EnemyBulletPlasma":
-                gun = 6;
+                gun = GunType.PLASMA;
                 break;
             default:
                 return;
         }
-        TakeDame(LevelManager.THIS.dameEnemyGuns[gun]);
+        TakeDame(LevelManager.THIS.dameEnemyGuns[(int)gun]);
         bullet.SetActive(false); // back to its pool
         LevelManager.THIS.numberShake++;
     }
