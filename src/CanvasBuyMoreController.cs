@@ -174,33 +174,30 @@ public class CanvasBuyMoreController : MonoBehaviour , IRewardedAds, IPurchaseIt
 		}
 	}
 
-	bool adWatched;
 	int adsNumber;
 
 	public void OnRewardedAdsSucceed(int reward)
 	{
 		Debug.Log("hackyhack: rewarded video success");
-		adWatched = true;
-		ShowAdsGetCoins(adsNumber);
+		CountAdsWatched(adsNumber);
 	}
 
+	// A tap shows the video; the step counts only when OnRewardedAdsSucceed calls back.
 	public void ShowAdsGetCoins (int number)
 	{
-		// A tap shows the video; the step counts only when OnRewardedAdsSucceed calls back.
-		if(!adWatched)
-		{
-			shopController.onlyClickAdsOne = true;
-			btnClickShowAds[number].interactable = false;
-			adsNumber = number;
-			Debug.Log("hackyhack: show rewarded video");
-			if(AdMobManager.instance.IsRewardBasedVideoReady()){
-				AdMobManager.instance.ShowRewardBasedVideo(this);
-			} else if(ChartboostManager.instance.HasRewardedVideo()){
-				ChartboostManager.instance.ShowRewardedVideo(this);
-			}
-			return;
+		shopController.onlyClickAdsOne = true;
+		btnClickShowAds[number].interactable = false;
+		adsNumber = number;
+		Debug.Log("hackyhack: show rewarded video");
+		if(AdMobManager.instance.IsRewardBasedVideoReady()){
+			AdMobManager.instance.ShowRewardBasedVideo(this);
+		} else if(ChartboostManager.instance.HasRewardedVideo()){
+			ChartboostManager.instance.ShowRewardedVideo(this);
 		}
-		adWatched = false;
+	}
+
+	void CountAdsWatched (int number)
+	{
 		if(number == 0)
 		{
 			int temp = PlayerPrefs.GetInt("AdsClicked0")+1;
